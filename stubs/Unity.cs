@@ -71,7 +71,7 @@ namespace UnityEngine
         {
             var copy = new GameObject(original.name) { activeSelf = original.activeSelf };
             copy._components.AddRange(original._components.Skip(1).Select(c => c.CopyTo(copy)));
-            foreach (var child in original.transform)
+            foreach (var child in original.transform.children)
                 Instantiate(child.gameObject).transform.parent = copy.transform;
             return copy;
         }
@@ -97,7 +97,7 @@ namespace UnityEngine
             }
         }
 
-        public List<Transform>.Enumerator GetEnumerator() => children.GetEnumerator();
+        public IEnumerator<Object> GetEnumerator() => children.GetEnumerator();
     }
 
     public class Renderer : Component

@@ -56,7 +56,7 @@ public class DoughnutTests
 
         var children = new List<GameObject>();
         foreach (var child in pickup.transform)
-            children.Add(child.gameObject);
+            children.Add(child.Cast<Transform>().gameObject);
         Assert.Equal(new[] { false, false, false, true }, children.Take(4).Select(c => c.activeSelf));
         var doughnut = children[4].GetComponentInChildren<Renderer>().sharedMaterial;
         Assert.Equal(material, doughnut.name);

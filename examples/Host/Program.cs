@@ -16,8 +16,11 @@ foreach (var arg in args)
     pickup.AddComponent<ArtifactPickup_Core>().Setup(category);
 
     Console.WriteLine($"{category} artifact:");
-    foreach (var child in pickup.transform)
+    foreach (var element in pickup.transform)
+    {
+        var child = element.Cast<Transform>();
         Console.WriteLine($"  {child.name}: {(child.gameObject.activeSelf ? "active" : "inactive")}");
+    }
     var material = pickup.GetComponentInChildren<Renderer>().sharedMaterial;
     Console.WriteLine($"  doughnut: material {material.name}, shader {material.shader.name}");
 }
