@@ -82,7 +82,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new();
         private Transform _parent;
 
-        public Vector3 position;
         public Vector3 localPosition;
         public Quaternion localRotation;
 

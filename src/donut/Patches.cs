@@ -27,7 +27,6 @@ namespace Doughnut
 
             public static void Postfix(ArtifactPickup_Core __instance, ArtifactCategory category)
             {
-                Vector3 position = __instance.gameObject.transform.position;
                 foreach (var child in __instance.transform)
                 {
                     //Disable some artifacts meshes
@@ -48,7 +47,7 @@ namespace Doughnut
                         original = AssetLoader.donutPrefab2;
                         break;
                 }
-                GameObject patty = GameObject.Instantiate(original).TryCast<GameObject>();
+                GameObject patty = GameObject.Instantiate(original);
                 patty.transform.parent = __instance.gameObject.transform;
                 patty.transform.localPosition = Vector3.zero;
                 patty.transform.localRotation = Quaternion.EulerRotation(0f, UnityEngine.Random.Range(0f, 360f), 0f);
