@@ -47,10 +47,10 @@ namespace Doughnut
                         original = AssetLoader.donutPrefab2;
                         break;
                 }
-                GameObject patty = GameObject.Instantiate(original);
-                patty.transform.parent = __instance.gameObject.transform;
-                patty.transform.localPosition = Vector3.zero;
-                patty.transform.localRotation = Quaternion.EulerRotation(0f, UnityEngine.Random.Range(0f, 360f), 0f);
+                GameObject donut = GameObject.Instantiate(original);
+                donut.transform.parent = __instance.gameObject.transform;
+                donut.transform.localPosition = Vector3.zero;
+                donut.transform.localRotation = Quaternion.EulerRotation(0f, UnityEngine.Random.Range(0f, 360f), 0f);
             }
         }
     }
